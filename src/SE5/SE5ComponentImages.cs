@@ -1,0 +1,16 @@
+using System.Windows.Forms;
+
+
+namespace Genesis.SE5
+{
+    /// <summary>
+    /// Sprite sheet layout: square tiles, ImagesPerRow to a row.
+    /// </summary>
+    static class SE5ComponentImages
+    {
+        public const int ImageSize = 42;
+        public const int ImagesPerRow = 20;
+
+        public const string ResourceName = "Pictures\\Components\\Components.bmp";
+    }
+}
