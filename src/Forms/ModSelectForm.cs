@@ -25,7 +25,7 @@ namespace Genesis.Forms
 			{
 				// The folder name is kept as basename even when Mod_Definition.txt gives a display
 				// name, because SelectedMod works with folder names, not display names.
-				string name, basename = name = foldername.Substring(foldername.LastIndexOf('\\') + 1);
+				string name, basename = name = foldername.Substring(foldername.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
 				string modfile = Path.Combine(foldername, "Mod_Definition.txt");
 				// Folders without a Mod_Definition.txt are never listed.
 				if (File.Exists(modfile))

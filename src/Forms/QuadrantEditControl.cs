@@ -150,7 +150,7 @@ namespace Genesis.Forms
     {
       bool isSelected = !_btnAdd.Checked;
       _btnAdd.Checked = isSelected;
-      _quadrantControl.ClickMode = isSelected ? Forms.QuadrantClickMode.SystemAdd : Forms.QuadrantClickMode.SystemSelect;
+      _quadrantControl.ClickMode = isSelected ? Forms.QuadrantClickMode.FireEvent : Forms.QuadrantClickMode.SelectMulti;
       _statusLabel.Text = isSelected ? "Click the quadrant map to create a system of the selected type." : "Use left mouse button to select and move systems; drag with right mouse button to create warps.";
     }
 

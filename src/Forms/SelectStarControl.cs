@@ -10,7 +10,7 @@ namespace Genesis.Forms
 {
 	/// <summary>
 	/// Picks one star type by filtering on size, age, colour and luminosity. The list shows only
-	/// Star and DestroyedStar types that match every filter not set to "Any" or None.
+	/// Star and DestroyedStar types that match every filter not set to "Any".
 	/// </summary>
 	class SelectStarControl : UserControl, IStellarObjectSelectControl
 	{
@@ -204,6 +204,7 @@ namespace Genesis.Forms
 			this._listLuminosity.Name = "_listLuminosity";
 			this._listLuminosity.Size = new System.Drawing.Size(128, 21);
 			this._listLuminosity.TabIndex = 7;
+			this._listLuminosity.SelectedIndexChanged += new System.EventHandler(this.OnSelectedIndexChanged);
 			// 
 			// label3
 			// 
@@ -232,12 +233,12 @@ namespace Genesis.Forms
 
 		#region IStellarObjectSelectControl member
 		/// <summary>
-		/// "Any" and None mean that field is not filtered.
+		/// "Any" means that field is not filtered.
 		/// </summary>
 		private string _selectedSize = "Any";
-		private Genesis.SE5.StarAge _selectedAge = Genesis.SE5.StarAge.None;
-		private Genesis.SE5.StarColor _selectedColor = Genesis.SE5.StarColor.None;
-		private Genesis.SE5.StarLuminosity _selectedLuminosity = Genesis.SE5.StarLuminosity.None;
+		private Genesis.SE5.StarAge _selectedAge = Genesis.SE5.StarAge.Any;
+		private Genesis.SE5.StarColor _selectedColor = Genesis.SE5.StarColor.Any;
+		private Genesis.SE5.StarLuminosity _selectedLuminosity = Genesis.SE5.StarLuminosity.Any;
 
 		private Genesis.SE5.GameData _gameData;
 
@@ -261,7 +262,7 @@ namespace Genesis.Forms
 			_listAge.BeginUpdate();
 			_listAge.Items.Clear();
 			{
-				// Items follow Enum.GetValues order and include None. Each text must map back
+				// Items follow Enum.GetValues order and include Any. Each text must map back
 				// through Enums.AsStarAge in SetToSector.
 				Genesis.SE5.StarAge[] ages = (Genesis.SE5.StarAge[])Enum.GetValues(typeof(Genesis.SE5.StarAge));
 				foreach (Genesis.SE5.StarAge age in ages)
@@ -332,13 +333,13 @@ namespace Genesis.Forms
 			if (_selectedSize != "Any" && obj.StellarSize != _selectedSize)
 				return false;
 
-			if (_selectedAge != Genesis.SE5.StarAge.None && obj.StarAge != _selectedAge)
+			if (_selectedAge != Genesis.SE5.StarAge.Any && obj.StarAge != _selectedAge)
 				return false;
 
-			if (_selectedColor != Genesis.SE5.StarColor.None && obj.StarColor != _selectedColor)
+			if (_selectedColor != Genesis.SE5.StarColor.Any && obj.StarColor != _selectedColor)
 				return false;
 
-			if (_selectedLuminosity != Genesis.SE5.StarLuminosity.None && obj.StarLuminosity != _selectedLuminosity)
+			if (_selectedLuminosity != Genesis.SE5.StarLuminosity.Any && obj.StarLuminosity != _selectedLuminosity)
 				return false;
 
 			return true;

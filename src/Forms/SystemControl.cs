@@ -339,7 +339,7 @@ namespace Genesis.Forms
                 // Capture keeps mouse messages coming while dragging outside the control.
                 this.Capture = true;
             }
-            else if (this.ClickMode == SystemClickMode.SelectObject && e.Button == MouseButtons.Left)
+            else if (this.ClickMode == SystemClickMode.Select && e.Button == MouseButtons.Left)
             {
                 _isLeftDown = true;                
                 this.Capture = true;
@@ -458,7 +458,7 @@ namespace Genesis.Forms
             }
             else
             {
-                if (this.ClickMode == SystemClickMode.SelectObject)
+                if (this.ClickMode == SystemClickMode.Select)
                 {
                     if (e.Button == MouseButtons.Left && _isLeftDown)
                     {

@@ -102,8 +102,9 @@ namespace Genesis.Forms
 			_quadControl.SetBinding(systems, gameData);
 
 			_listTypes.BeginUpdate();
-			// Warp points are left out of the types offered for placement. Items are appended, so
-			// a second call adds the types again.
+			// Warp points are left out of the types offered for placement. The list is cleared
+			// first, so a new binding replaces the types of the previous one.
+			_listTypes.Items.Clear();
 			if (_gameData != null)
 				for (int i = 0; i < _gameData.StellarObjectTypes.Count; i++)
 					if (_gameData.StellarObjectTypes[i].PhysicalType != StellarObjectPhysicalType.WarpPoint)
@@ -319,7 +320,7 @@ namespace Genesis.Forms
 			// Toggles the button's checked state and reads back the new value in one step.
 			bool value = _btnSysAdd.Checked = !_btnSysAdd.Checked;
 			_systemControl.ClickMode =
-				value ? SystemClickMode.AddSelectedType : SystemClickMode.Select;
+				value ? SystemClickMode.FireEvent : SystemClickMode.Select;
 		}
 
 		void OnSelectedObjectMoved(object sender, EventArgs e)

@@ -82,7 +82,7 @@ namespace Genesis.SE5
         {
           return false;
         }
-        if (objEntry.Composition != Genesis.SE5.PlanetComposition.None && objEntry.Composition != type.FieldComp)
+        if (objEntry.Composition != Genesis.SE5.PlanetComposition.Any && objEntry.Composition != type.FieldComp)
         {
           return false;
         }

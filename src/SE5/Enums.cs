@@ -81,7 +81,7 @@ namespace Genesis.SE5
     /// <summary>
     /// Get a string representation of the enum value.
     /// </summary>
-    public static string AsString(StellarObjectPhysicalType value)
+    public static string AsString(this StellarObjectPhysicalType value)
     {
       // Only these two members have a spaced form in files; the rest use their enum names as they
       // are.
@@ -117,7 +117,7 @@ namespace Genesis.SE5
     /// <summary>
     /// Get a string representation of the enum value.
     /// </summary>
-    public static string AsString(StarLuminosity value)
+    public static string AsString(this StarLuminosity value)
     {
       switch (value)
       {
@@ -143,7 +143,7 @@ namespace Genesis.SE5
     /// <summary>
     /// Get a string representation of the enum value.
     /// </summary>
-    public static string AsString(PlanetAtmosphere value)
+    public static string AsString(this PlanetAtmosphere value)
     {
       switch (value)
       {
@@ -169,7 +169,7 @@ namespace Genesis.SE5
     /// <summary>
     /// Get a string representation of the enum value.
     /// </summary>
-    public static string AsString(PlanetComposition value)
+    public static string AsString(this PlanetComposition value)
     {
       switch (value)
       {
@@ -182,7 +182,7 @@ namespace Genesis.SE5
     /// <summary>
     /// Convert a string to a <see cref="PlanetComposition"/>.
     /// </summary>
-    public static PlanetComposition AsPlanetComposition(string value)
+    public static PlanetComposition AsPlanetComposition(this string value)
     {
       switch (value)
       {
@@ -228,7 +228,7 @@ namespace Genesis.SE5
     /// <summary>
     /// Get a string representation of the enum value.
     /// </summary>
-    public static string AsString(StarAge value)
+    public static string AsString(this StarAge value)
     {
       return value.ToString();
     }
@@ -245,7 +245,7 @@ namespace Genesis.SE5
     /// <summary>
     /// Get a string representation of the enum value.
     /// </summary>
-    public static string AsString(StarColor value)
+    public static string AsString(this StarColor value)
     {
       return value.ToString();
     }

@@ -128,7 +128,7 @@ namespace Genesis.SE5
 
 		#region method
 		/// <summary>
-		/// Rolls size, atmosphere and composition for fields left as "Any" or None, then retries
+		/// Rolls size, atmosphere and composition for fields left as "Any", then retries
 		/// until some planet type matches. It never returns null. If no type can match the fixed
 		/// fields, the loop does not end.
 		/// </summary>
@@ -161,7 +161,7 @@ namespace Genesis.SE5
 				}
 
 				PlanetAtmosphere findAtmos = objEntry.Atmosphere;
-				if (objEntry.Atmosphere == PlanetAtmosphere.None)
+				if (objEntry.Atmosphere == PlanetAtmosphere.Any)
 				{
 					index = Universe.rand.Next(100);
 					for (int i = 0; i < chanceType.AtmosEntries.Length; i++)
@@ -177,7 +177,7 @@ namespace Genesis.SE5
 				}
 
 				PlanetComposition findComp = objEntry.Composition;
-				if (objEntry.Composition == PlanetComposition.None)
+				if (objEntry.Composition == PlanetComposition.Any)
 				{
 					index = Universe.rand.Next(100);
 					for (int i = 0; i < chanceType.PlanetCompEntries.Length; i++)

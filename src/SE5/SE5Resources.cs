@@ -91,7 +91,7 @@ namespace Genesis.SE5
                 case ".bmp":
                 case ".png":
                 case ".jpg":
-                    resource = Image.FromFile(path);
+                    resource = Image.FromStream(File.OpenRead(path));
                     break;
                 default:
                     throw new ApplicationException("The specified resource could not be loaded because its file type was unrecognized.");

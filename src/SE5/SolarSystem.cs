@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Drawing;
 using Genesis.SE5.Data;
+using Genesis.Calc.Cartesian;
 
 namespace Genesis.SE5
 {
@@ -11,7 +12,7 @@ namespace Genesis.SE5
     /// One star system on the quadrant map, with its objects, its abilities and the system type
     /// that drives Randomize and Store.
     /// </summary>
-    class SolarSystem : IRecord
+    class SolarSystem : IRecord, IQuadTreeMember
     {
         /// <summary>
         /// Shared across every instance and never reset, so IDs keep growing across loads in the
@@ -73,6 +74,8 @@ namespace Genesis.SE5
             get { return _y; }
             set { _y = value; }
         }
+        int IQuadTreeMember.X { get { return _x; } }
+        int IQuadTreeMember.Y { get { return _y; } }
         internal List<StellarObject> ObjectList
         {
             get { return _objectList; }

@@ -32,15 +32,15 @@ namespace Genesis.SE5
         {
           return false;
         }
-        if (objEntry.Age != StarAge.None && objEntry.Age != type.StarAge)
+        if (objEntry.Age != StarAge.Any && objEntry.Age != type.StarAge)
         {
           return false;
         }
-        if (objEntry.Color != StarColor.None && objEntry.Color != type.StarColor)
+        if (objEntry.Color != StarColor.Any && objEntry.Color != type.StarColor)
         {
           return false;
         }
-        if (objEntry.Luminosity != StarLuminosity.None && objEntry.Luminosity != type.StarLuminosity)
+        if (objEntry.Luminosity != StarLuminosity.Any && objEntry.Luminosity != type.StarLuminosity)
         {
           return false;
         }
@@ -75,15 +75,15 @@ namespace Genesis.SE5
         {
           return false;
         }
-        if (objEntry.Age != StarAge.None && objEntry.Age != type.StarAge)
+        if (objEntry.Age != StarAge.Any && objEntry.Age != type.StarAge)
         {
           return false;
         }
-        if (objEntry.Color != StarColor.None && objEntry.Color != type.StarColor)
+        if (objEntry.Color != StarColor.Any && objEntry.Color != type.StarColor)
         {
           return false;
         }
-        if (objEntry.Luminosity != StarLuminosity.None && objEntry.Luminosity != type.StarLuminosity)
+        if (objEntry.Luminosity != StarLuminosity.Any && objEntry.Luminosity != type.StarLuminosity)
         {
           return false;
         }

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace Genesis.SE5.Data
 {
@@ -125,6 +127,14 @@ namespace Genesis.SE5.Data
         }
 
         /// <summary>
+        /// Read-only game data: it is loaded but never written out.
+        /// </summary>
+        public void Store(StreamWriter writer, string linePrefix)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
         /// Loads the list of quadrant types from file.
         /// </summary>
         /// <param name="resources"></param>
@@ -196,6 +206,14 @@ namespace Genesis.SE5.Data
             // definition here.
             _systemType = properties[prefix + "system type"];
         }
+
+        /// <summary>
+        /// Read-only game data: it is loaded but never written out.
+        /// </summary>
+        public void Store(StreamWriter writer, string linePrefix)
+        {
+            throw new NotSupportedException();
+        }
     }
 
     /// <summary>
@@ -242,6 +260,14 @@ namespace Genesis.SE5.Data
             // here.
             _weight = int.Parse(properties[prefix + "chance"]);
             _systemType = properties[prefix + "name"];
+        }
+
+        /// <summary>
+        /// Read-only game data: it is loaded but never written out.
+        /// </summary>
+        public void Store(StreamWriter writer, string linePrefix)
+        {
+            throw new NotSupportedException();
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace Genesis.SE5.Data
 {
@@ -178,6 +179,14 @@ namespace Genesis.SE5.Data
                 _atmosphere = Enums.AsPlanetAtmosphere(properties[prefix + "atmosphere"]);
                 _composition = Enums.AsPlanetComposition(properties[prefix + "composition"]);
             }
+        }
+
+        /// <summary>
+        /// Read-only game data: it is loaded but never written out.
+        /// </summary>
+        public void Store(StreamWriter writer, string linePrefix)
+        {
+            throw new NotSupportedException();
         }
     }
 }

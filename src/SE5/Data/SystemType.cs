@@ -246,6 +246,14 @@ namespace Genesis.SE5.Data
         }
 
         /// <summary>
+        /// Read-only game data: it is loaded but never written out.
+        /// </summary>
+        public void Store(StreamWriter writer, string linePrefix)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
         /// The system types file begins with a header block; the first blank-name entry after at
         /// least one header property ends it, and the rest of the stream is parsed as system type
         /// records. If no such break is read, header stays null.
