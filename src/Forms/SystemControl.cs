@@ -204,7 +204,7 @@ namespace Genesis.Forms
                         _hexBackground.Dispose();
                         _hexBackground = null;
                     }
-                    _hexBackground = new Bitmap(bitmapWidth, bitmapHeight, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+                    _hexBackground = new Bitmap(bitmapWidth, bitmapHeight, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
 
                     using (Graphics g = Graphics.FromImage(_hexBackground))
                     {
