@@ -42,12 +42,25 @@ namespace Genesis.Tests
         public static Form Show(Control control)
         {
             Form form = new Form();
-            form.ClientSize = new System.Drawing.Size(1000, 800);
+            form.ClientSize = new System.Drawing.Size(1000, 600);
+            // Off the screen, away from the pointer, whose moves the test makes itself.
+            form.StartPosition = FormStartPosition.Manual;
+            form.Location = new System.Drawing.Point(3000, 3000);
             control.Dock = DockStyle.Fill;
             form.Controls.Add(control);
             form.Show();
+            CreateHandles(form);
             Application.DoEvents();
             return form;
+        }
+
+        static void CreateHandles(Control control)
+        {
+            control.Handle.ToString();
+            foreach (Control child in control.Controls)
+            {
+                CreateHandles(child);
+            }
         }
 
         public static MouseEventArgs Mouse(MouseButtons button, int x, int y)
