@@ -9,7 +9,9 @@ class StandInMapCompiler
 {
     static void Main()
     {
-        string gameFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..");
+        // The editor starts it by a path with backslashes, which Mono keeps in its location.
+        string exe = typeof(StandInMapCompiler).Assembly.Location.Replace('\\', '/');
+        string gameFolder = Path.Combine(Path.GetDirectoryName(exe), "..", "..");
         string dataFile = Path.GetFullPath(Path.Combine(gameFolder, "Data", "StellarObjectTypes.txt"));
         Console.WriteLine("Stand-in map compiler: {0} starts with: {1}", dataFile, File.ReadAllLines(dataFile)[0]);
         Thread.Sleep(3000);
