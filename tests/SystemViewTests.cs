@@ -105,6 +105,33 @@ namespace Genesis.Tests
         }
 
         [Fact]
+        public void PicturesAreTheSheetsTilesLeftToRightThenTopToBottom()
+        {
+            string sheetFile = Path.Combine(Path.GetTempPath(), "GenesisTestSheet.png");
+            using (Bitmap sheet = new Bitmap(4 * 6, 2 * 6 + 3))
+            {
+                for (int x = 0; x < sheet.Width; x++)
+                {
+                    for (int y = 0; y < sheet.Height; y++)
+                    {
+                        sheet.SetPixel(x, y, Color.FromArgb(10 + x / 6 * 40, 10 + y / 6 * 100, 200));
+                    }
+                }
+                sheet.Save(sheetFile);
+            }
+
+            ImageList images = new SE5ImageList(Game.Resources, sheetFile, 6, 3, Color.Black).GetImageList();
+
+            Assert.Equal(6, images.Images.Count);
+            Assert.Equal(new Size(6, 6), images.ImageSize);
+            for (int i = 0; i < 6; i++)
+            {
+                Assert.Equal(Color.FromArgb(10 + i % 3 * 40, 10 + i / 3 * 100, 200).ToArgb(), ((Bitmap)images.Images[i]).GetPixel(3, 3).ToArgb());
+            }
+            File.Delete(sheetFile);
+        }
+
+        [Fact]
         public void TheChooserOfAHexWithSeveralObjectsGivesTheOneActivated()
         {
             List<StellarObject> objects = _system.ObjectList.Take(2).ToList();
