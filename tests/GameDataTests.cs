@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Genesis.Forms;
 using Genesis.SE5;
 using Genesis.SE5.Data;
+using Microsoft.Win32;
 using Xunit;
 
 namespace Genesis.Tests
@@ -31,6 +32,29 @@ namespace Genesis.Tests
             Assert.Equal(3, data.StellarAbilityTypes.Count);
             Assert.Equal(1000, data.StellarAbilityTypes[2].Abilities[0].Chance);
             Assert.Equal(80, data.SystemNames.Count);
+        }
+
+        [Fact]
+        public void AGameFolderChosenByHandIsWrittenToTheRegistryEvenWithoutTheGamesKey()
+        {
+            // The install's one value is put back afterwards, or the key taken away if it wasn't there.
+            const string vendor = @"SOFTWARE\Strategy First";
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(vendor + @"\Space Empires V");
+            object installPath = key?.GetValue("Install Path");
+            key?.Close();
+            string se5 = Game.Resources.GetResourcePath("se5.exe");
+            Registry.LocalMachine.DeleteSubKeyTree(vendor, false);
+            try
+            {
+                new SE5Resources(Path.GetDirectoryName(se5));
+                Assert.Equal(se5, new SE5Resources().GetResourcePath("se5.exe"));
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(vendor, false);
+                if (installPath != null)
+                    Registry.LocalMachine.CreateSubKey(vendor + @"\Space Empires V").SetValue("Install Path", installPath);
+            }
         }
 
         [Fact]

@@ -39,9 +39,9 @@ namespace Genesis.SE5
         public SE5Resources(String installPath)
         {
             RegistryKey key;
-            // Writes the path under the first vendor key, which must already exist, and needs
+            // Writes the path under the first vendor key, which is created when missing, and needs
             // write access to LocalMachine.
-            key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Strategy First\Space Empires V", true);
+            key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Strategy First\Space Empires V");
             try
             {
                 key.SetValue("Install Path", installPath, RegistryValueKind.String);
