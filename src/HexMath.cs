@@ -101,6 +101,10 @@ namespace Genesis
                 // Relies on the enum order, which follows the hexagon's sides clockwise and ends
                 // with LAST.
                 _state = _state + 1;
+                // The last side ends on the ring's top cell, where the ring began, so the walk
+                // steps straight out to the next ring's top instead of giving that cell twice.
+                if (_state == MoveState.LAST)
+                    MoveNext();
             }
         }
 

@@ -101,7 +101,7 @@ namespace Genesis
 				try
 				{
 					// On failure _gameData keeps its earlier value, so a previously loaded mod
-					// stays active and the check below binds an empty map to it.
+					// stays active with its map.
 					_gameData = new GameData(_resources, "GameTypes\\" + dlg.SelectedMod);
 					this.Cursor = Cursors.Arrow;
 				}
@@ -111,9 +111,13 @@ namespace Genesis
 					MessageBox.Show(
 						String.Format("Failed to load the selected mod.\n\n{0}", ex.ToString()),
 						"Loading mod", MessageBoxButtons.OK, MessageBoxIcon.Error);
+					if (_gameData != null)
+					{
+						return;
+					}
 				}
-				// A fresh empty map replaces the current one whenever the dialog returns OK, even
-				// if the mod failed to load; unsaved edits are not asked about here.
+				// A fresh empty map replaces the current one whenever a mod loads; unsaved edits
+				// are not asked about here.
 				if (_gameData != null)
 				{
 					this.SetDocument(null, new List<SolarSystem>());
@@ -194,6 +198,16 @@ namespace Genesis
 				return;
 			}
 
+			if (_quadrantView.IsDirty || _systemView.IsDirty)
+			{
+				String message = "The current map has unsaved data.  Are you sure you want to open another map?";
+				if (MessageBox.Show(message, "Open", MessageBoxButtons.YesNo,
+					MessageBoxIcon.Question) == DialogResult.No)
+				{
+					return;
+				}
+			}
+
 			// Browse for a specific file
 			if (_documentFileName != null)
 			{
@@ -201,16 +215,21 @@ namespace Genesis
 			}
 			if (_dlgOpen.ShowDialog(this) == DialogResult.OK)
 			{
+				List<SolarSystem> systems = null;
 				try
 				{
 					String fileName = _dlgOpen.FileName;
-					this.SetDocument(fileName, SolarSystem.Load(fileName, _gameData));
+					this.SetDocument(fileName, systems = SolarSystem.Load(fileName, _gameData));
 				}
 				catch (Exception ex)
 				{
-					// A failed load must not leave the views bound to a half-read document, so an
-					// empty map is bound instead.
-					if (_gameData == null)
+					// A map that can't be read leaves the current map and its edits as they were.
+					// A failure while binding the read map must not leave the views bound to it
+					// half way, so an empty map is bound instead.
+					if (systems == null)
+					{
+					}
+					else if (_gameData == null)
 					{
 						this.SetDocument(null, null);
 					}
@@ -347,10 +366,17 @@ namespace Genesis
 								{
 									// Reverse of the swap order: the mod file goes back first to
 									// free the stock path for the backup. If the swap threw
-									// partway, these moves can throw too, and that exception
-									// replaces the original one.
-									File.Move(seFiles[i], modFiles[i]);
-									File.Move(Path.ChangeExtension(seFiles[i], ".genesisbak"), seFiles[i]);
+									// partway, only the moves it made are undone: the mod file
+									// is gone from the mod folder only if it was moved in, and
+									// the stock path is empty only if its file was moved aside.
+									if (!File.Exists(modFiles[i]))
+									{
+										File.Move(seFiles[i], modFiles[i]);
+									}
+									if (!File.Exists(seFiles[i]) && File.Exists(Path.ChangeExtension(seFiles[i], ".genesisbak")))
+									{
+										File.Move(Path.ChangeExtension(seFiles[i], ".genesisbak"), seFiles[i]);
+									}
 								}
 							}
 						}

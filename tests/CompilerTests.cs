@@ -1,4 +1,8 @@
 using System;
+using System.Diagnostics;
+using System.Threading;
+using System.Windows.Forms;
+using Genesis.Forms;
 using Genesis.Utility;
 using Xunit;
 
@@ -27,6 +31,28 @@ namespace Genesis.Tests
             Assert.Throws<ApplicationException>(() => new VersionNumber("1..2"));
             Assert.Throws<ApplicationException>(() => new VersionNumber("1.2.3.4.5"));
             Assert.Throws<ApplicationException>(() => v160.CompareTo("1.60"));
+        }
+
+        [Fact]
+        public void TheWaitDialogClosesForACompilerThatHasAlreadyExited()
+        {
+            Process compiler = Process.Start(new ProcessStartInfo("true") { UseShellExecute = false });
+            compiler.WaitForExit();
+            WaitForExitForm dialog = new WaitForExitForm(compiler);
+            // The exit is reported on a worker thread.
+            while (!Game.Field<bool>(dialog, "_processExited"))
+            {
+                Thread.Sleep(10);
+            }
+            Thread.Sleep(200);
+            bool closedByItself = true;
+            System.Windows.Forms.Timer watchdog = new System.Windows.Forms.Timer { Interval = 5000 };
+            watchdog.Tick += delegate { closedByItself = false; dialog.Close(); };
+            watchdog.Start();
+            dialog.ShowDialog();
+            watchdog.Dispose();
+            dialog.Dispose();
+            Assert.True(closedByItself);
         }
     }
 }

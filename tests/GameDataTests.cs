@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -32,6 +33,34 @@ namespace Genesis.Tests
             Assert.Equal(3, data.StellarAbilityTypes.Count);
             Assert.Equal(1000, data.StellarAbilityTypes[2].Abilities[0].Chance);
             Assert.Equal(80, data.SystemNames.Count);
+
+            string root = Path.GetDirectoryName(Game.Resources.GetResourcePath("se5.exe"));
+            string noMods = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "GenesisNoMods", "GameTypes", "Empty")).Parent.Parent.FullName;
+            try
+            {
+                Assert.Empty(Game.Field<ListBox>(new ModSelectForm(new SE5Resources(noMods)), "_listMods").Items);
+            }
+            finally
+            {
+                new SE5Resources(root);
+            }
+        }
+
+        [Fact]
+        public void DecimalGameDataReadsTheSameInEveryCulture()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                SystemType blackHole = new GameData(Game.Resources, "GameTypes\\Standard").SystemTypes.Single(type => type.PhysicalType == SystemPhysicalType.BlackHole);
+                Assert.Equal(0.5f, blackHole.BlackHoleSpin);
+                Assert.Equal(0.25f, blackHole.BlackHolePull);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -119,6 +119,7 @@ namespace Genesis.Tests
 
             Click(MouseButtons.Right, 50, 50, 400, 300);
             Click(MouseButtons.Right, 400, 300, 52, 52);
+            Click(MouseButtons.Right, 200, 200, 201, 201);
             Warp warp = Assert.Single(Warps(a));
             Assert.Equal(new[] { warp }, Warps(c));
             Assert.Same(c, warp.SolarSystemB);
@@ -137,17 +138,23 @@ namespace Genesis.Tests
         [Fact]
         public void DeleteRemovesTheSelectedSystemsAndTheirWarps()
         {
-            SolarSystem a = AddSystem("A", 5, 5), b = AddSystem("B", 20, 20), c = AddSystem("C", 40, 30);
+            SolarSystem a = AddSystem("A", 5, 5), b = AddSystem("B", 20, 20), c = AddSystem("C", 40, 30), d = AddSystem("D", 60, 40);
             Click(MouseButtons.Right, 50, 50, 200, 200);
             Click(MouseButtons.Right, 400, 300, 50, 50);
 
             Click(MouseButtons.Left, 200, 200, 200, 200);
             PressDelete();
 
-            Assert.Equal(new[] { a, c }, _systems);
+            Assert.Equal(new[] { a, c, d }, _systems);
             Assert.Single(Warps(a));
             Assert.Single(Warps(c));
             Assert.Empty(_map.Selection);
+
+            int changes = _changes;
+            Click(MouseButtons.Left, 600, 400, 600, 400);
+            PressDelete();
+            Assert.Equal(new[] { a, c }, _systems);
+            Assert.True(_changes > changes);
         }
 
         [Fact]

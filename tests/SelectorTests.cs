@@ -53,12 +53,16 @@ namespace Genesis.Tests
             Assert.Equal(new[] { "Blue Giant" }, Listed(stars, "_listLuminosity", "Any", "_listAge", "Young"));
             Assert.Equal(new[] { "Yellow Star" }, Listed(stars, "_listAge", "Any", "_listColor", "Yellow", "_listSize", "Medium"));
             Assert.Empty(Listed(stars, "_listSize", "Small"));
+
+            stars.SelectedObjectName = "Destroyed Star";
+            Assert.Equal("Destroyed Star", stars.SelectedObjectName);
         }
 
         [Fact]
         public void AsteroidFieldsFilterBySizeAndComposition()
         {
             SelectFieldControl fields = Bind(new SelectFieldControl());
+            Assert.Equal(new[] { "Any", "Small", "Large" }, Game.Field<ComboBox>(fields, "_listSize").Items.Cast<string>());
             Assert.Equal(new[] { "Large Ice Asteroids", "Small Rock Asteroids" }, Listed(fields, "_listSize", "Any", "_listComp", "Any"));
             Assert.Equal(new[] { "Large Ice Asteroids" }, Listed(fields, "_listSize", "Large", "_listComp", "Ice"));
             Assert.Empty(Listed(fields, "_listSize", "Large", "_listComp", "Rock"));
@@ -69,6 +73,7 @@ namespace Genesis.Tests
         public void StormsFilterBySize()
         {
             SelectStormControl storms = Bind(new SelectStormControl());
+            Assert.Equal(new[] { "Any", "Small", "Large" }, Game.Field<ComboBox>(storms, "_listSize").Items.Cast<string>());
             Assert.Equal(new[] { "Large Ion Storm", "Small Ion Storm" }, Listed(storms, "_listSize", "Any"));
             Assert.Equal(new[] { "Small Ion Storm" }, Listed(storms, "_listSize", "Small"));
         }
@@ -87,6 +92,11 @@ namespace Genesis.Tests
             Game.Field<TabControl>(find, "_tabControl").SelectedIndex = 0;
             Assert.Equal("Huge Gas Giant (Hydrogen)", find.SelectedObjectName);
             find.Dispose();
+
+            using (SystemEditControl unbound = new SystemEditControl())
+            {
+                Game.Call(unbound, "OnClickFind", null, EventArgs.Empty);
+            }
         }
     }
 }

@@ -99,7 +99,10 @@ namespace Genesis.Tests
             ClickHex(0, 0);
             Assert.Null(_hexMap.SelectedObject);
             ClickHex(4, 3);
+            Game.Call(_hexMap, "OnMouseDown", Game.Mouse(MouseButtons.Left, to.X, to.Y));
+            Game.Call(_hexMap, "OnMouseMove", Game.Mouse(MouseButtons.Left, to.X + 10, to.Y));
             Game.Call(_hexMap, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+            Game.Call(_hexMap, "OnMouseMove", Game.Mouse(MouseButtons.Left, from.X, from.Y));
             Assert.DoesNotContain(star, _system.ObjectList);
             Assert.Null(_hexMap.SelectedObject);
         }

@@ -127,6 +127,14 @@ namespace Genesis.Tests
                 Assert.All(ring2, hex => Assert.InRange(UnitDistance(hex, cx, cy), 1.8, 2.01));
                 Assert.All(ring3, hex => Assert.InRange(UnitDistance(hex, cx, cy), 2.99, 4.01));
                 Assert.All(ring2.Concat(ring3), hex => Assert.Equal(hex, HexMath.GetHexCoordinates(Center(hex).X, Center(hex).Y)));
+
+                HexSpiral walk = new HexSpiral(center.X, center.Y);
+                List<Point> walked = new List<Point>();
+                for (int i = 0; i < 19; i++, walk.MoveNext())
+                {
+                    walked.Add(new Point(walk.X, walk.Y));
+                }
+                Assert.Equal(new[] { center }.Concat(ring2).Concat(ring3), walked);
             }
         }
 
@@ -223,6 +231,31 @@ namespace Genesis.Tests
             visited.Clear();
             tree.VisitNearest(20, 10, member => { visited.Add((SolarSystem)member); return visited.Count < 3; });
             Assert.Equal(3, visited.Count);
+
+            // The far one lies at the search box's left edge when the box first reaches its distance.
+            QuadTree pair = new QuadTree(0, 0);
+            SolarSystem near = new SolarSystem { X = 49, Y = 10 }, far = new SolarSystem { X = 0, Y = 10 };
+            pair.Add(near);
+            pair.Add(far);
+            visited.Clear();
+            pair.VisitNearest(49, 10, member => { visited.Add((SolarSystem)member); return true; });
+            Assert.Equal(new[] { near, far }, visited);
+        }
+
+        [Fact]
+        public void AQuadTreeMemberMovedToAnotherLeafCanBeRemoved()
+        {
+            QuadTree tree = new QuadTree(0, 0);
+            SolarSystem a = new SolarSystem { X = 1, Y = 1 }, b = new SolarSystem { X = 20, Y = 20 }, c = new SolarSystem { X = 40, Y = 40 };
+            tree.Add(a);
+            tree.Add(b);
+            tree.Add(c);
+            a.X = 25;
+            tree.UpdatePosition(a);
+            Assert.Equal(new[] { a }, tree.Find(new CartRect(24, 0, 4, 4)).Cast<SolarSystem>());
+
+            tree.Remove(a);
+            Assert.Equal(new[] { b, c }, tree.Find(new CartRect(-100, -100, 300, 300)).Cast<SolarSystem>().OrderBy(m => m.X));
         }
 
         [Fact]
@@ -249,6 +282,7 @@ namespace Genesis.Tests
             RomanNumeral bad;
             Assert.False(RomanNumeral.TryParse("IIX", out bad));
             Assert.False(RomanNumeral.TryParse("IM", out bad));
+            Assert.False(RomanNumeral.TryParse("IXX", out bad));
             Assert.False(RomanNumeral.TryParse("iv", out bad));
             Assert.False(RomanNumeral.TryParse("", out bad));
             Assert.Throws<InvalidOperationException>(() => new RomanNumeral { Value = 4000 }.ToString());

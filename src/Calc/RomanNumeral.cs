@@ -54,11 +54,12 @@ namespace Genesis.Calc
                         int lastVal = vals.Peek();
                         if (lastVal < val)
                         {
-                            // Only subtracts from a value at most ten times larger: IX works, IC
-                            // fails.
-                            if (lastVal < val / 10)
+                            // Only subtracts a single symbol from a value at most ten times
+                            // larger: IX works, IC fails, and so does a pair followed by a larger
+                            // symbol, as in IXX.
+                            if (lastVal < val / 10 || !CharValueMap.ContainsValue(lastVal))
                             {
-                                //illegal pattern such as: IM etc.
+                                //illegal pattern such as: IM, IXX etc.
                                 return false;
                             }
                             vals.Pop();

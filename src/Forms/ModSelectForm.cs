@@ -50,7 +50,8 @@ namespace Genesis.Forms
 				}
 			}
 			_listMods.EndUpdate();
-			_listMods.SelectedIndex = 0;
+			if (_listMods.Items.Count > 0)
+				_listMods.SelectedIndex = 0;
 		}
 
 		/// <summary>

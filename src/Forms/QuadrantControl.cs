@@ -418,7 +418,8 @@ namespace Genesis.Forms
                             }
                         }
 
-                        if (destSystem != null)
+                        // Releasing on the origin itself makes no warp.
+                        if ((destSystem != null) && (destSystem != _warpOrigin))
                         {
                             // The same Warp object is attached to both endpoints. Deleting it
                             // later relies on finding it by reference in each system's ObjectList.
@@ -630,11 +631,16 @@ namespace Genesis.Forms
                     }
 
                     // QuadrantChanged can fire once per surviving system that lost a warp point,
-                    // not once per delete.
+                    // besides the once for the delete below.
                     if ((removal.Count > 0) && (QuadrantChanged != null))
                     {
                         QuadrantChanged(this, EventArgs.Empty);
                     }
+                }
+
+                if (QuadrantChanged != null)
+                {
+                    QuadrantChanged(this, EventArgs.Empty);
                 }
 
                 _selection.Clear();

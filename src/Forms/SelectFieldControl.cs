@@ -157,9 +157,9 @@ namespace Genesis.Forms
 			_gameData = gameData;
 			_listObjects.SetBinding(gameData, planetImages);
 			_listObjects.Filter = new Predicate<StellarObjectType>(FilterObject);
-			// The sizes are read for planets, not asteroids. "Any" sits at index 0 and is the same
+			// The sizes are the asteroid fields' own. "Any" sits at index 0 and is the same
 			// string FilterObject treats as "no size filter".
-			List<String> sizes = gameData.GetSizes(StellarObjectPhysicalType.Planet);
+			List<String> sizes = gameData.GetSizes(StellarObjectPhysicalType.Asteroids);
 			_listSize.BeginUpdate();
 			_listSize.Items.Clear();
 			_listSize.Items.Add("Any");
@@ -233,7 +233,7 @@ namespace Genesis.Forms
 						{
 							_admin = true;
 							_listComp.SelectedIndex = _listComp.Items.IndexOf(sot.FieldComp.AsString());
-							_listSize.SelectedIndex = _listSize.Items.IndexOf(sot.StellarSize);
+							_listSize.SelectedIndex = Math.Max(0, _listSize.Items.IndexOf(sot.StellarSize ?? "Any"));
 							_admin = false;
 							SetToSelection();
 							break;

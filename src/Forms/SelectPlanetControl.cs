@@ -57,11 +57,11 @@ namespace Genesis.Forms
                             // before the single call that follows.
                             _admin = true;
 
-                            // IndexOf returns -1 when the text is absent, which clears the
-                            // selection and would make SetToSelection index the item list with -1.
+                            // A missing or unlisted size selects "Any" at index 0, since IndexOf's
+                            // -1 would make SetToSelection index the item list with -1.
                             _listAtmos.SelectedIndex = _listAtmos.Items.IndexOf(Enums.AsString(sot.PlanetAtmos));
                             _listComp.SelectedIndex = _listComp.Items.IndexOf(Enums.AsString(sot.PlanetComp));
-                            _listSize.SelectedIndex = _listSize.Items.IndexOf(sot.StellarSize);
+                            _listSize.SelectedIndex = Math.Max(0, _listSize.Items.IndexOf(sot.StellarSize ?? "Any"));
 
                             _admin = false;
 

@@ -58,11 +58,12 @@ namespace Genesis.Forms
 							// filter. An unknown name leaves the combos unchanged.
 							_admin = true;
 							// IndexOf gives -1 for a text that is not in the list, which clears
-							// that combo's selection.
+							// that combo's selection; a missing or unlisted size, as a destroyed
+							// star's, selects "Any" at index 0 instead.
 							_listAge.SelectedIndex = _listAge.Items.IndexOf(type.StarAge.AsString());
 							_listColor.SelectedIndex = _listColor.Items.IndexOf(type.StarColor.AsString());
 							_listLuminosity.SelectedIndex = _listLuminosity.Items.IndexOf(type.StarLuminosity.AsString());
-							_listSize.SelectedIndex = _listSize.Items.IndexOf(type.StellarSize);
+							_listSize.SelectedIndex = Math.Max(0, _listSize.Items.IndexOf(type.StellarSize ?? "Any"));
 							_admin = false;
 							SetToSector();
 							break;

@@ -133,7 +133,7 @@ namespace Genesis.Forms
                         if (objType.Name == value)
                         {
                             _admin = true;
-                            _listSize.SelectedIndex = _listSize.Items.IndexOf(objType.StellarSize);
+                            _listSize.SelectedIndex = Math.Max(0, _listSize.Items.IndexOf(objType.StellarSize ?? "Any"));
                             _admin = false;
                             SetToSelection();
                             break;
@@ -158,7 +158,7 @@ namespace Genesis.Forms
             _listObjects.SetBinding(gameData, planetImages);
             _listObjects.Filter = new Predicate<StellarObjectType>(FilterObject);
 
-            List<String> sizes = gameData.GetSizes(StellarObjectPhysicalType.Planet);
+            List<String> sizes = gameData.GetSizes(StellarObjectPhysicalType.Storm);
             _listSize.BeginUpdate();
             _listSize.Items.Clear();
             _listSize.Items.Add("Any");

@@ -218,10 +218,12 @@ namespace Genesis.Forms
                             {
                                 if (IsValidHex(ix, iy))
                                 {
-                                    // Drawn without centering and with the current scroll
-                                    // position; those offsets are applied again when the bitmap
-                                    // itself is painted.
+                                    // Drawn without centering or scrolling; those offsets are
+                                    // applied when the bitmap itself is painted, so the scroll
+                                    // position that ToClientCoords adds is taken off here.
                                     PointF scrPos = ToClientCoords(new Point(ix, iy), false);
+                                    scrPos.X -= this.CustomScrollPosition.X;
+                                    scrPos.Y -= this.CustomScrollPosition.Y;
 
                                     // Six edges of a flat-topped hex around its center, drawn
                                     // corner to corner starting at the right corner.
@@ -321,6 +323,7 @@ namespace Genesis.Forms
                         e.Graphics.DrawLine(selectPen, selPoint.X - ViewHexSize, selPoint.Y, selPoint.X - ViewHexSize / 2, selPoint.Y + ViewHexSize);
                         e.Graphics.DrawLine(selectPen, selPoint.X - ViewHexSize / 2, selPoint.Y + ViewHexSize, selPoint.X + ViewHexSize / 2, selPoint.Y + ViewHexSize);
                         e.Graphics.DrawLine(selectPen, selPoint.X + ViewHexSize / 2, selPoint.Y + ViewHexSize, selPoint.X + ViewHexSize, selPoint.Y);
+                        selectPen.Dispose();
                     }
                 }                
 
@@ -364,9 +367,9 @@ namespace Genesis.Forms
                 Point scrollPos = this.CustomScrollPosition;
 
                 // Scroll positions are zero or negative; they are clamped between -(bitmap size -
-                // view size) and 0.
-                Int32 maxX = _hexBackground.Width - this.DisplayRectangle.Width;
-                Int32 maxY = _hexBackground.Height - this.DisplayRectangle.Height;
+                // view size) and 0, and stay 0 where the bitmap is smaller than the view.
+                Int32 maxX = Math.Max(_hexBackground.Width - this.DisplayRectangle.Width, 0);
+                Int32 maxY = Math.Max(_hexBackground.Height - this.DisplayRectangle.Height, 0);
 
                 this.CustomScrollPosition = new Point(Math.Max(Math.Min(scrollPos.X + offsetX, 0), -maxX), Math.Max(Math.Min(scrollPos.Y + offsetY, 0), -maxY));
                 // The origin advances every move, so each offset is relative to the last event and
@@ -496,6 +499,7 @@ namespace Genesis.Forms
                                 {
                                     this.SelectedObject = selectionForm.SelectedObject;
                                 }
+                                selectionForm.Dispose();
                             }
                         }
                         else
@@ -521,6 +525,8 @@ namespace Genesis.Forms
                 // Delete removes the object from the system itself, not just from the selection.
                 _system.ObjectList.Remove(_selectedObj);
                 SelectedObject = null;
+                // A drag in progress ends with the object it moved.
+                _isMoving = false;
             }
 
             // Check for mouse movement here

@@ -50,8 +50,8 @@ namespace Genesis.Forms
 			_quadControl.ViewScale = 4;
 			_gridSelection.PropertyValueChanged += OnPropertyValueChanged;
 			_gridAbility.PropertyValueChanged += OnPropertyValueChanged;
-			// Static event, so this handler stays subscribed for the life of the process and keeps
-			// this control reachable; the dialog editor asks for game data and images here.
+			// Static event, so this handler stays subscribed until Dispose and keeps this control
+			// reachable; the dialog editor asks for game data and images here.
 			StellarObjectTypeEditor.GetEditorBinding += OnGetEditorBinding;
 		}
 
@@ -293,8 +293,9 @@ namespace Genesis.Forms
 			ListViewItem litem = new ListViewItem(entry.AbilityType);
 			litem.Tag = entry;
 			_listAbil.Items.Add(litem);
-			// Selecting the new row raises SelectedIndexChanged, which shows the entry in the
-			// ability grid and refreshes the buttons.
+			// Selecting the new row alone raises SelectedIndexChanged, which shows the entry in
+			// the ability grid and refreshes the buttons.
+			_listAbil.SelectedItems.Clear();
 			litem.Selected = true;
 
 			// Mark everything dirty
@@ -383,8 +384,10 @@ namespace Genesis.Forms
 
 		void OnClickFind(object sender, EventArgs e)
 		{
-			// Locks the same object as OnGetEditorBinding; _gameData is assumed bound, since
-			// locking null throws.
+			// Locks the same object as OnGetEditorBinding; with no game data bound there is
+			// nothing to find, and locking null would throw.
+			if (_gameData == null)
+				return;
 			lock (_gameData)
 			{
 				// Create a form that shows a list of stellar object types that
@@ -418,6 +421,7 @@ namespace Genesis.Forms
 		{
 			if( disposing )
 			{
+				StellarObjectTypeEditor.GetEditorBinding -= OnGetEditorBinding;
 				if(components != null)
 				{
 					components.Dispose();

@@ -23,7 +23,16 @@ namespace Genesis.Forms
         {
             _processExited = true;
             // Exited is raised off the UI thread, so Close must be marshalled with BeginInvoke.
-            BeginInvoke(new EventHandler(OnFinish), this, EventArgs.Empty);
+            // Before the form has a window there is nothing to close; OnShown closes it then.
+            if (IsHandleCreated)
+                BeginInvoke(new EventHandler(OnFinish), this, EventArgs.Empty);
+        }
+
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            if (_processExited)
+                this.Close();
         }
 
         void OnFormClosing(object sender, FormClosingEventArgs e)

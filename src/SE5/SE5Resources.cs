@@ -27,7 +27,10 @@ namespace Genesis.SE5
             if (key == null)
                 key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\malfador machinations\Space Empires V");
             if (key != null)
+            {
                 _root = key.GetValue("Install Path") as String;
+                key.Close();
+            }
 
             if (_root == null || _root == "")
                 throw new ApplicationException("Failed to load resources because the Space Empires V installation folder could not be found in the registry.");

@@ -84,6 +84,7 @@ namespace Genesis.SE5
                         // The result is the chosen type name; cancelling keeps the original value.
                         value = form.SelectedObjectName;
                     }
+                    form.Dispose();
                 }
             }
 

@@ -91,6 +91,7 @@ namespace Genesis.Utility
 				string value;
 
 				value = (string) key.GetValue("");
+				key.Close();
 
 				if (value != null && value.Length > 0) 
 				{
@@ -186,6 +187,8 @@ namespace Genesis.Utility
 		{
 			Win32.WINDOWPLACEMENT windowPlacement = 
 				new Win32.WINDOWPLACEMENT();
+			// The API refuses a structure whose Length isn't its size.
+			windowPlacement.Length = (UInt32)Marshal.SizeOf(windowPlacement);
 			if(!Win32.GetWindowPlacement(windowHandle.ToInt32(), ref windowPlacement))
 				throw new ApplicationException("Failed to retrieve the window state for the specified window handle");
 

@@ -149,7 +149,11 @@ namespace Genesis.Calc.Cartesian
 					radiusIncrease = bounds.Width;
 				}
 
-				int radiusAverage = bounds.Width >> 1;
+				// The box is shifted by half the growth rounded down, so from an odd width it reaches one
+				// unit less to the left and bottom than half its side; the rings therefore use half
+				// the side less one, which the box always covers, and each ring starts where the last
+				// one ended.
+				int radiusAverage = ( bounds.Width - 1 ) >> 1;
 				int side = radiusIncrease + bounds.Width;
 				bounds = new CartRect( bounds.Left - ( radiusIncrease >> 1 ), bounds.Bottom - ( radiusIncrease >> 1 ), side, side );
 
@@ -172,9 +176,9 @@ namespace Genesis.Calc.Cartesian
 
 					members.Sort( memberDist );
 
-					// Only members within the new half-side are visited in this pass; the rest are
-					// found again next time with the larger box.
-					radiusSquared = side >> 1;
+					// Only members within the new half-side (less one) are visited in this pass; the
+					// rest are found again next time with the larger box.
+					radiusSquared = ( side - 1 ) >> 1;
 					radiusSquared *= radiusSquared;
 					for( int i = 0; i < members.Count; i++ )
 					{
@@ -452,7 +456,12 @@ namespace Genesis.Calc.Cartesian
 			public void Remove( IQuadTreeMember member, Hashtable memberHash )
 			{
 				_members.Remove( member );
-				memberHash.Remove( member );
+				// UpdatePosition adds the member to its new leaf before removing it here, so the
+				// entry is only dropped while it still names this frame.
+				if( memberHash[member] == this )
+				{
+					memberHash.Remove( member );
+				}
 				ReduceRecursiveCount( memberHash );
 			}
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 
 namespace Genesis.SE5.Data
@@ -79,7 +80,7 @@ namespace Genesis.SE5.Data
                         case "System Hex Side Point Width":
                             // Stored as the hex side length in points; a hex with side 1.0 is
                             // Sqrt(3), about 1.732, tall.
-                            settings._hexSide = double.Parse(propValue);
+                            settings._hexSide = double.Parse(propValue, CultureInfo.InvariantCulture);
                             break;
                         case "System Width In Hexes":
                             settings._systemHexWidth = int.Parse(propValue);
@@ -88,7 +89,7 @@ namespace Genesis.SE5.Data
                             settings._systemHexHeight = int.Parse(propValue);
                             break;
                         case "System Point Radius From Center":
-                            settings._systemPointRadius = double.Parse(propValue);
+                            settings._systemPointRadius = double.Parse(propValue, CultureInfo.InvariantCulture);
                             break;
                         default:
                             break;

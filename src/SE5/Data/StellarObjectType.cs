@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 namespace Genesis.SE5.Data
@@ -67,7 +68,7 @@ namespace Genesis.SE5.Data
         /// <summary>
         /// Common keys must all be present. Per-type keys are read only for the matching physical
         /// type, so fields for other types keep their defaults. DestroyedStar matches no branch, so
-        /// its StellarSize stays null. Numbers are parsed with the current culture.
+        /// its StellarSize stays null. Numbers are read with a "." decimal point in any culture.
         /// </summary>
         public void Create(System.Collections.Generic.Dictionary<string, string> properties, string prefix, GameData gameData)
         {
@@ -75,7 +76,7 @@ namespace Genesis.SE5.Data
             _physicalType = Enums.AsStellarObjectPhysicalType(properties[prefix + "physical type"]);
 
             _XFileClassName = properties[prefix + "xfile class name"];
-            _maxModelSize = float.Parse(properties[prefix + "maximum model size"]);
+            _maxModelSize = float.Parse(properties[prefix + "maximum model size"], CultureInfo.InvariantCulture);
             _hexSize = Int32.Parse(properties[prefix + "hex size"]);
             _pictureIndex = Int32.Parse(properties[prefix + "picture index"]);
             _portraitFileName = properties[prefix + "portrait filename"];

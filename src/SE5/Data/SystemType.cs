@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 namespace Genesis.SE5.Data
@@ -233,8 +234,8 @@ namespace Genesis.SE5.Data
                 _blackHoleDustTotal = int.Parse(properties[prefix + "black hole total dust particles count"]);
                 _blackHoleCloudStartDist = int.Parse(properties[prefix + "black hole clouds start distance"]);
                 _blackHoleDustStartDist = int.Parse(properties[prefix + "black hole dust start distance"]);
-                _blackHoleSpin = float.Parse(properties[prefix + "black hole spin speed per second"]);
-                _blackHolePull = float.Parse(properties[prefix + "black hole pull speed per second"]);
+                _blackHoleSpin = float.Parse(properties[prefix + "black hole spin speed per second"], CultureInfo.InvariantCulture);
+                _blackHolePull = float.Parse(properties[prefix + "black hole pull speed per second"], CultureInfo.InvariantCulture);
                 _blackHoleCenterXFile = properties[prefix + "black hole center xfile class object"];
             }
             else
