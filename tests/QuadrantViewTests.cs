@@ -69,6 +69,12 @@ namespace Genesis.Tests
             count.Text = "25";
             Game.Call(_view, "OnClickRandomize", null, EventArgs.Empty);
 
+            // Before a mod is loaded, as when the program closes after the mod choice was cancelled.
+            QuadrantEditControl noMod = new QuadrantEditControl();
+            CancelEventArgs closing = new CancelEventArgs();
+            Game.Call(noMod, "OnSystemsValidating", Game.Field<ToolStripTextBox>(noMod, "_txtSystems"), closing);
+            Assert.False(closing.Cancel);
+
             Assert.Equal(25, _systems.Count);
             Assert.All(_systems, system => Assert.Contains(system.SystemType.Name, new[] { "Normal Star System", "Ion Nebula" }));
             Assert.True(_view.IsDirty);

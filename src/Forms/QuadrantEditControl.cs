@@ -342,8 +342,8 @@ namespace Genesis.Forms
       }
 
       // Cancelling keeps focus in the text box until the count is an integer from 2 to MaxSystems,
-      // for example 40 with the default text.
-      e.Cancel = (value < 2 || value > _gameData.Settings.MaxSystems);
+      // for example 40 with the default text. With no mod loaded there is no maximum yet.
+      e.Cancel = (value < 2 || (_gameData != null && value > _gameData.Settings.MaxSystems));
     }
 
     public event EventHandler SystemActivated;
