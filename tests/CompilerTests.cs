@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.Threading;
 using System.Windows.Forms;
 using Genesis.Forms;
 using Genesis.Utility;
@@ -39,12 +38,9 @@ namespace Genesis.Tests
             Process compiler = Process.Start(new ProcessStartInfo("true") { UseShellExecute = false });
             compiler.WaitForExit();
             WaitForExitForm dialog = new WaitForExitForm(compiler);
-            // The exit is reported on a worker thread.
-            while (!Game.Field<bool>(dialog, "_processExited"))
-            {
-                Thread.Sleep(10);
-            }
-            Thread.Sleep(200);
+            // The exit as the process reports it, before the dialog has a window; Mono doesn't
+            // always report an exit that came before EnableRaisingEvents.
+            Game.Call(dialog, "OnProcessExited", compiler, EventArgs.Empty);
             bool closedByItself = true;
             System.Windows.Forms.Timer watchdog = new System.Windows.Forms.Timer { Interval = 5000 };
             watchdog.Tick += delegate { closedByItself = false; dialog.Close(); };
