@@ -369,13 +369,14 @@ namespace Genesis
 									// partway, only the moves it made are undone: the mod file
 									// is gone from the mod folder only if it was moved in, and
 									// the stock path is empty only if its file was moved aside.
+									String backup = Path.ChangeExtension(seFiles[i], ".genesisbak");
 									if (!File.Exists(modFiles[i]))
 									{
 										File.Move(seFiles[i], modFiles[i]);
 									}
-									if (!File.Exists(seFiles[i]) && File.Exists(Path.ChangeExtension(seFiles[i], ".genesisbak")))
+									if (!File.Exists(seFiles[i]) && File.Exists(backup))
 									{
-										File.Move(Path.ChangeExtension(seFiles[i], ".genesisbak"), seFiles[i]);
+										File.Move(backup, seFiles[i]);
 									}
 								}
 							}
