@@ -133,15 +133,15 @@ namespace Genesis
             // Col is X coordinate
             Double col = Math.Floor(x / 1.5);
 
-            // IsEven is used for calculations.  Instead of using an "if", it uses a numeric value as 0 or 1
-            Double isEven = 0;
-            // Despite the name, isEven is 1 for odd columns, which are shifted half a cell up.
+            // IsOdd is used for calculations.  Instead of using an "if", it uses a numeric value as 0 or 1
+            // Odd columns are shifted half a cell up.
+            Double isOdd = 0;
             if (((Int32)(Math.Abs(col)) & 1) == 1)
-                isEven = 1.0;
+                isOdd = 1.0;
 
             // Calculate Row and Index
-            Double row = Math.Floor((y + (1.0 - isEven)) / 2.0);
-            Double index = (-1.0 * (1.0 - isEven)) + (2.0 * row);
+            Double row = Math.Floor((y + (1.0 - isOdd)) / 2.0);
+            Double index = (-1.0 * (1.0 - isOdd)) + (2.0 * row);
 
             // Calculate Direction;
             Double direction = 0;
@@ -175,7 +175,7 @@ namespace Genesis
             {
                 // Falls into the neighbouring column, whose row shifts by the column parity and
                 // the direction.
-                return new Point((Int32)col + 1, (Int32)(row - (1.0 - isEven) + direction));
+                return new Point((Int32)col + 1, (Int32)(row - (1.0 - isOdd) + direction));
             }
         }
 

@@ -93,7 +93,7 @@ namespace Genesis.Calc
                 result.Value += vals.Pop();
             }
             // An empty string sums to 0 and so fails.
-            return result.Value > 0; ;
+            return result.Value > 0;
         }
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace Genesis.Calc
         /// </summary>
         public override string ToString()
         {
-            if (this.Value > MaxValue || this.Value < 1)
+            if (this.Value > MaxValue || this.Value < MinValue)
             {
                 throw new InvalidOperationException("Cannot convert roman numeral into a string because its value is invalid");
             }

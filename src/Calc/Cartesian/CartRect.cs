@@ -51,10 +51,9 @@ namespace Genesis.Calc.Cartesian
 		}
 
 		/// <summary>
-		/// Despite the name, this tests overlap, not containment, and counts touching at this
-		/// rect's right or top edge as overlap.
+		/// Tests overlap, and counts touching at this rect's right or top edge as overlap.
 		/// </summary>
-		public bool Contains(CartRect rect)
+		public bool IntersectsWith(CartRect rect)
 		{
 			return
 				_right >= rect._left &&

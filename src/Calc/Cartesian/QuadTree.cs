@@ -52,9 +52,8 @@ namespace Genesis.Calc.Cartesian
 		public QuadTreeMemberCollection Find( CartRect bounds )
 		{
 			QuadTreeMemberCollection result = new QuadTreeMemberCollection( 10 );
-			// Nothing is returned unless the root fully contains the query rectangle; a query
-			// reaching past the tree edges finds nothing.
-			if( _root._bounds.Contains( bounds ) )
+			// Nothing is returned unless the query rectangle overlaps the root.
+			if( _root._bounds.IntersectsWith( bounds ) )
 			{
 				_root.AddBoundedMembersToCollection( bounds, result );
 			}
@@ -79,7 +78,7 @@ namespace Genesis.Calc.Cartesian
 		private QuadTreeMemberCollection Find( CartRect bounds, int excludeX, int excludeY, int excludeRadiusSquared )
 		{
 			QuadTreeMemberCollection result = new QuadTreeMemberCollection( 10 );
-			if( _root._bounds.Contains( bounds ) )
+			if( _root._bounds.IntersectsWith( bounds ) )
 			{
 				_root.AddBoundedMembersToCollection( bounds, excludeX, excludeY, excludeRadiusSquared, result );
 			}
@@ -92,7 +91,7 @@ namespace Genesis.Calc.Cartesian
 			int count = 0;
 
 			int radiusSquared;
-			int distxSquared, distySquared;
+			int distX, distY;
 			QuadTreeMemberCollection members;
 			int[] memberDist;
 
@@ -110,9 +109,9 @@ namespace Genesis.Calc.Cartesian
 				for( int i = 0; i < members.Count; i++ )
 				{
 					IQuadTreeMember member = members[i];
-					distxSquared = member.X - x;
-					distySquared = member.Y - y;
-					memberDist[i] = distxSquared * distxSquared + distySquared * distySquared;
+					distX = member.X - x;
+					distY = member.Y - y;
+					memberDist[i] = distX * distX + distY * distY;
 				}
 
 				members.Sort( memberDist );
@@ -160,7 +159,7 @@ namespace Genesis.Calc.Cartesian
 				// find all members in the box previously checked
 				members = this.Find( bounds, x, y, radiusAverage * radiusAverage );
 
-				// note: this check srops a lot of time since Find is so fast
+				// note: this check saves a lot of time since Find is so fast
 				if( members.Count > 0 )
 				{
 					oddApproximation = false;
@@ -169,9 +168,9 @@ namespace Genesis.Calc.Cartesian
 					for( int i = 0; i < members.Count; i++ )
 					{
 						IQuadTreeMember member = members[i];
-						distxSquared = member.X - x;
-						distySquared = member.Y - y;
-						memberDist[i] = distxSquared * distxSquared + distySquared * distySquared;
+						distX = member.X - x;
+						distY = member.Y - y;
+						memberDist[i] = distX * distX + distY * distY;
 					}
 
 					members.Sort( memberDist );
@@ -401,7 +400,7 @@ namespace Genesis.Calc.Cartesian
 						QuadTreeFrame frame = _quadrants[i];
 						if( frame != null )
 						{
-							if( frame._bounds.Contains( bounds ) )
+							if( frame._bounds.IntersectsWith( bounds ) )
 							{
 								frame.AddBoundedMembersToCollection( bounds, collection );
 							}
@@ -429,7 +428,7 @@ namespace Genesis.Calc.Cartesian
 						QuadTreeFrame frame = _quadrants[i];
 						if( frame != null )
 						{
-							if( bounds.Contains( bounds ) && !bounds.IsInside( excludeX, excludeY, excludeRadiusSquared ) )
+							if( bounds.IntersectsWith( bounds ) && !bounds.IsInside( excludeX, excludeY, excludeRadiusSquared ) )
 							{
 								frame.AddBoundedMembersToCollection( bounds, excludeX, excludeY, excludeRadiusSquared, collection );
 							}
