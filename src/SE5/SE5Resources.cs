@@ -77,7 +77,7 @@ namespace Genesis.SE5
         {
             // Cache keys are lower-cased so names differing only in case share one entry.
             String cacheKey = resourceName.ToLower();
-            Object resource = _cache[resourceName.ToLower()];
+            Object resource = _cache[cacheKey];
 
             if (resource != null)
                 return resource;

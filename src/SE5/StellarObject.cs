@@ -110,7 +110,7 @@ namespace Genesis.SE5
         /// The location must contain a comma, for example "3, -2" gives X=3 and Y=-2. Existing
         /// abilities are replaced, not merged.
         /// </summary>
-        protected void Create(System.Collections.Generic.Dictionary<string, string> properties, string prefix, GameData gameData)
+        protected void Create(Dictionary<string, string> properties, string prefix, GameData gameData)
         {
             _name = properties[prefix + "name"];
 
@@ -127,7 +127,7 @@ namespace Genesis.SE5
         /// type. An unknown type name throws before the physical type is read. A warp point gets
         /// parentSystem so it can be linked later.
         /// </summary>
-        public static StellarObject CreateGeneric(System.Collections.Generic.Dictionary<string, string> properties, string prefix, GameData gameData, SolarSystem parentSystem)
+        public static StellarObject CreateGeneric(Dictionary<string, string> properties, string prefix, GameData gameData, SolarSystem parentSystem)
         {
             StellarObjectType type = null;
             string stellarObjectTypeName = properties[prefix + "stellar object name"];

@@ -112,14 +112,14 @@ namespace Genesis.SE5
             }
         }
 
-        public static WarpPoint CreateWarpPoint(System.Collections.Generic.Dictionary<string, string> properties, string prefix, Data.StellarObjectType type, GameData gameData, SolarSystem parentSystem)
+        public static WarpPoint CreateWarpPoint(Dictionary<string, string> properties, string prefix, Data.StellarObjectType type, GameData gameData, SolarSystem parentSystem)
         {
             string destinationSystemName = properties[prefix + "wp destination system"];
             // No Warp exists yet. Only the destination name is kept, and FinishLoadingWarpPoint
             // resolves it.
             WarpPoint wp = new WarpPoint(null, type, parentSystem);
             wp.Create(properties, prefix, gameData);
-            wp._loadDestName = properties[prefix + "wp destination system"];
+            wp._loadDestName = destinationSystemName;
             return wp;
         }
     }

@@ -52,10 +52,8 @@ namespace Genesis.Utility
 			}
 			int[] hdl = new int[1];   // an 'unused' value
 
-			string fileName = filename ;
-
 			// Allocate a byte array to receive the file version info block
-			UInt32 bufferSize   = Win32.GetFileVersionInfoSize(fileName, hdl);
+			UInt32 bufferSize   = Win32.GetFileVersionInfoSize(filename, hdl);
 			if(bufferSize< 0)
 				return string.Empty;
 

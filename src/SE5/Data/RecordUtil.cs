@@ -17,7 +17,7 @@ namespace Genesis.SE5.Data
 			T[] result = new T[int.Parse(properties[parentPrefix + countProp])];
 			for (int i = 0; i < result.Length; i++)
 			{
-				result[i] =(default(T) != null) ? default(T) : new T();
+				result[i] = new T();
 				result[i].Create(properties, String.Format("{0}{1} {2} ",
 					parentPrefix, arrayName, i + 1), gameData);
 			}

@@ -70,7 +70,7 @@ namespace Genesis.SE5.Data
         /// type, so fields for other types keep their defaults. DestroyedStar matches no branch, so
         /// its StellarSize stays null. Numbers are read with a "." decimal point in any culture.
         /// </summary>
-        public void Create(System.Collections.Generic.Dictionary<string, string> properties, string prefix, GameData gameData)
+        public void Create(Dictionary<string, string> properties, string prefix, GameData gameData)
         {
             _name = properties[prefix + "stellar object name"];
             _physicalType = Enums.AsStellarObjectPhysicalType(properties[prefix + "physical type"]);

@@ -14,7 +14,7 @@ namespace Genesis.SE5.Data
         private string _name;
         private string _description;
         private SystemPhysicalType _physicalType;
-        private string _portaitBitmap;
+        private string _portraitBitmap;
         private int _portraitIndex;
         private bool _canEmpiresStartIn;
         private string _warpStellarAbilityType;
@@ -68,8 +68,8 @@ namespace Genesis.SE5.Data
         /// </summary>
         public string PortraitBitmap
         {
-            get { return _portaitBitmap; }
-            set { _portaitBitmap = value; }
+            get { return _portraitBitmap; }
+            set { _portraitBitmap = value; }
         }
 
         /// <summary>
@@ -214,7 +214,7 @@ namespace Genesis.SE5.Data
             _name = properties[prefix + "name"];
             _description = properties[prefix + "description"];
             _physicalType = Enums.AsSystemPhysicalType(properties[prefix + "system physical type"]);
-            _portaitBitmap = properties[prefix + "portrait bitmap"];
+            _portraitBitmap = properties[prefix + "portrait bitmap"];
             _portraitIndex = int.Parse(properties[prefix + "portrait picture index"]);
             // Only the exact string "TRUE" counts as true; any other value, including "true",
             // reads as false.
