@@ -17,7 +17,7 @@ namespace Genesis.SE5
         const int ClusterMargin = 4;
 
         int _clusterCount;
-        int MaxClusterCount = 12;
+        const int MaxClusterCount = 12;
 
         internal ClusterPlacementStrategy(List<SolarSystem> quadrantSystems, QuadTree quadTree, int minDist)
             : base(quadrantSystems, quadTree, minDist)

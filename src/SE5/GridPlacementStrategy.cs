@@ -19,7 +19,7 @@ namespace Genesis.SE5
         {
             // For a width of 67 this gives 13, so x is drawn from 0, 5, ... 65.
             int maxX = QuadrantMap.Width / GridSize;
-            int maxy = QuadrantMap.Height / GridSize;
+            int maxY = QuadrantMap.Height / GridSize;
             bool isProblem;
             int count = 0;
             do
@@ -27,7 +27,7 @@ namespace Genesis.SE5
                 // The upper bound includes maxX, so the last grid line can still be reached; 13 *
                 // 5 = 65 fits inside width 67.
                 x = _rand.Next(maxX + 1) * GridSize;
-                y = _rand.Next(maxy + 1) * GridSize;
+                y = _rand.Next(maxY + 1) * GridSize;
                 count++;
                 isProblem = IsTooClose(x, y);
             } while (isProblem && count < MaxTries);

@@ -72,7 +72,7 @@ namespace Genesis.SE5
 
 	internal class RandomPlacementStrategy : PlacementStrategy
 	{
-		private const int _maxTries = 50;
+		private const int MaxTries = 50;
 
 		internal RandomPlacementStrategy(List<SolarSystem> quadrantSystems, QuadTree quadTree, int minDist)
 			: base(quadrantSystems, quadTree, minDist)
@@ -85,22 +85,19 @@ namespace Genesis.SE5
 		public override bool TryGetNext(out int x, out int y)
 		{
 			int tries = 0;
-			bool result;
-			bool goodNumber;
+			bool isProblem;
 			do
 			{
 				// Coordinates fall in 0 to 66 and 0 to 48.
-				x = _rand.Next(67);
-				y = _rand.Next(49);
+				x = _rand.Next(QuadrantMap.Width);
+				y = _rand.Next(QuadrantMap.Height);
 
 				tries++;
 
-				// Despite its name, goodNumber is true when the point is rejected.
-				goodNumber = IsTooClose(x, y);
-				result = goodNumber;
-			} while (goodNumber && tries < _maxTries);
+				isProblem = IsTooClose(x, y);
+			} while (isProblem && tries < MaxTries);
 
-			return (!result);
+			return !isProblem;
 		}
 	}
 }

@@ -249,7 +249,7 @@ namespace Genesis.SE5
                     double dir = (Universe.rand.NextDouble() * Math.PI * 2.0);
                     double diff = (double)objEntry.PositionValue2 - (double)objEntry.PositionValue1;
                     double dist = (Universe.rand.NextDouble() * diff) + (double)objEntry.PositionValue1;
-                    dist = dist / (double)gameData.Settings.HexSize;
+                    dist = dist / gameData.Settings.HexSize;
 
                     p = HexMath.GetHexCoordinates(Math.Cos(dir) * dist, Math.Sin(dir) * dist);
                 }
@@ -295,7 +295,7 @@ namespace Genesis.SE5
                     // SystemPointRadius.
                     double dir = (Universe.rand.NextDouble() * Math.PI * 2.0);
                     double dist = Universe.rand.NextDouble() * gameData.Settings.SystemPointRadius;
-                    dist = dist / (double)gameData.Settings.HexSize;
+                    dist = dist / gameData.Settings.HexSize;
 
                     p = HexMath.GetHexCoordinates(Math.Cos(dir) * dist, Math.Sin(dir) * dist);
                 }
@@ -357,7 +357,7 @@ namespace Genesis.SE5
             // Distance is drawn between WarpMinRadius and WarpMaxRadius and then turned into
             // hexes.
             double rad = (Universe.rand.NextDouble() * diff) + warpMinRadius;
-            rad = rad / (double)gameData.Settings.HexSize;
+            rad = rad / gameData.Settings.HexSize;
 
             Point p = HexMath.GetHexCoordinates(Math.Cos(bestRad) * rad, -(Math.Sin(bestRad) * rad));
             p = FindClosestEmpty(p, gameData);
@@ -507,17 +507,15 @@ namespace Genesis.SE5
             }
 
             writer.WriteLine("{0,-50}:= {1}", "Number of Abilities", _abilities.Count);
-            int j1;
-            for (j1 = 0; j1 < _abilities.Count; j1++)
+            for (int i = 0; i < _abilities.Count; i++)
             {
-                _abilities[j1].Store(writer, String.Format("Ability {0} ", j1 + 1));
+                _abilities[i].Store(writer, String.Format("Ability {0} ", i + 1));
             }
 
             writer.WriteLine("{0,-50}:= {1}", "Number of Space Objects", _objectList.Count);
-            int j2;
-            for (j2 = 0; j2 < _objectList.Count; j2++)
+            for (int i = 0; i < _objectList.Count; i++)
             {
-                _objectList[j2].Store(writer, String.Format("Space Object {0} ", j2 + 1));
+                _objectList[i].Store(writer, String.Format("Space Object {0} ", i + 1));
             }
 
             writer.WriteLine();

@@ -47,7 +47,7 @@ namespace Genesis.SE5
                 count++;
                 // Points off the map count as misses and cost a try, the same as points that sit
                 // too close to another system.
-                isProblem = IsTooClose(x, y) || x < 0 || y < 0 || x >= QuadrantMap.Width || y >= 49;
+                isProblem = IsTooClose(x, y) || x < 0 || y < 0 || x >= QuadrantMap.Width || y >= QuadrantMap.Height;
             } while (isProblem && count < MaxTries);
 
             // False after 50 misses; x and y then hold the last rejected point.
