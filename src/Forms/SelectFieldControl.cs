@@ -26,7 +26,7 @@ namespace Genesis.Forms
 		/// While true, combo index changes do not rebuild the list, so code can set both combos and
 		/// then repopulate once through SetToSelection.
 		/// </summary>
-		private bool _admin;
+		private bool _updating;
 		/// <summary>
 		/// These are static, so every instance in the process shares them. StoreDefaults writes
 		/// them and SetBinding reads them.
@@ -153,7 +153,7 @@ namespace Genesis.Forms
 		#region IStellarObjectSelectControl Implementation
 		public void SetBinding(GameData gameData, ImageList planetImages)
 		{
-			_admin = true;
+			_updating = true;
 			_gameData = gameData;
 			_listObjects.SetBinding(gameData, planetImages);
 			_listObjects.Filter = new Predicate<StellarObjectType>(FilterObject);
@@ -192,9 +192,9 @@ namespace Genesis.Forms
 				_listComp.SelectedIndex = 0;
 			if (DefaultSelection != null)
 				_listObjects.SelectedObjectName = DefaultSelection;
-			// The combos were set while _admin was true, so the filter and the list are rebuilt
+			// The combos were set while _updating was true, so the filter and the list are rebuilt
 			// once here.
-			_admin = false;
+			_updating = false;
 			SetToSelection();
 		}
 		#endregion
@@ -231,10 +231,10 @@ namespace Genesis.Forms
 					{
 						if (sot.Name == value)
 						{
-							_admin = true;
+							_updating = true;
 							_listComp.SelectedIndex = _listComp.Items.IndexOf(sot.FieldComp.AsString());
 							_listSize.SelectedIndex = Math.Max(0, _listSize.Items.IndexOf(sot.StellarSize ?? "Any"));
-							_admin = false;
+							_updating = false;
 							SetToSelection();
 							break;
 						}
@@ -265,7 +265,7 @@ namespace Genesis.Forms
 		}
 		private void OnSelectedIndexChanged(object sender, EventArgs e)
 		{
-			if (!_admin)
+			if (!_updating)
 				SetToSelection();
 		}
 		private void SetToSelection()

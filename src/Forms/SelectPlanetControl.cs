@@ -52,10 +52,10 @@ namespace Genesis.Forms
                     {
                         if (sot.Name == value)
                         {
-                            // Setting _admin stops the three SelectedIndex assignments below from
+                            // Setting _updating stops the three SelectedIndex assignments below from
                             // each running SetToSelection and repopulating the list; it is cleared
                             // before the single call that follows.
-                            _admin = true;
+                            _updating = true;
 
                             // A missing or unlisted size selects "Any" at index 0, since IndexOf's
                             // -1 would make SetToSelection index the item list with -1.
@@ -63,7 +63,7 @@ namespace Genesis.Forms
                             _listComp.SelectedIndex = _listComp.Items.IndexOf(Enums.AsString(sot.PlanetComp));
                             _listSize.SelectedIndex = Math.Max(0, _listSize.Items.IndexOf(sot.StellarSize ?? "Any"));
 
-                            _admin = false;
+                            _updating = false;
 
                             SetToSelection();
                             break;
@@ -88,7 +88,7 @@ namespace Genesis.Forms
         private static int DefaultCompIndex = 1;
         private static string DefaultSelection = null;
 
-        private bool _admin;
+        private bool _updating;
         /// <summary>
         /// "Any" is the sentinel for no size filter; it matches the first entry SetBinding adds to
         /// the size list.
@@ -115,7 +115,7 @@ namespace Genesis.Forms
         {
             // The flag stays set while the lists are filled and defaults chosen, so filling and
             // selecting do not trigger a populate each time.
-            _admin = true;
+            _updating = true;
 
             _gameData = gameData;
 
@@ -165,7 +165,7 @@ namespace Genesis.Forms
             if (DefaultSelection != null)
                 _listObjects.SelectedObjectName = DefaultSelection;
 
-            _admin = false;
+            _updating = false;
 
             // One populate is run after all three selections are in place.
             SetToSelection();
@@ -214,9 +214,9 @@ namespace Genesis.Forms
         /// </summary>
         private void OnSelectedIndexChanged(object sender, EventArgs e)
         {
-            // Changes made while _admin is set are skipped; the code that set it calls
+            // Changes made while _updating is set are skipped; the code that set it calls
             // SetToSelection itself afterwards.
-            if (!_admin)
+            if (!_updating)
                 SetToSelection();
         }
 

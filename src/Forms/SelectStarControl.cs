@@ -28,9 +28,9 @@ namespace Genesis.Forms
 		private Label label3;
 		/// <summary>
 		/// While true, combo changes made by code do not repopulate the list. The code that sets it
-		/// runs SetToSector once when it clears it.
+		/// runs SetToSelection once when it clears it.
 		/// </summary>
-		private bool _admin;
+		private bool _updating;
 		public event EventHandler SelectedObjectNameChanged
 		{
 			add { _listObjects.SelectedObjectNameChanged += value; }
@@ -56,7 +56,7 @@ namespace Genesis.Forms
 							// The combos are set to the type's own values and the list is
 							// repopulated before the name is selected, so the type passes the
 							// filter. An unknown name leaves the combos unchanged.
-							_admin = true;
+							_updating = true;
 							// IndexOf gives -1 for a text that is not in the list, which clears
 							// that combo's selection; a missing or unlisted size, as a destroyed
 							// star's, selects "Any" at index 0 instead.
@@ -64,8 +64,8 @@ namespace Genesis.Forms
 							_listColor.SelectedIndex = _listColor.Items.IndexOf(type.StarColor.AsString());
 							_listLuminosity.SelectedIndex = _listLuminosity.Items.IndexOf(type.StarLuminosity.AsString());
 							_listSize.SelectedIndex = Math.Max(0, _listSize.Items.IndexOf(type.StellarSize ?? "Any"));
-							_admin = false;
-							SetToSector();
+							_updating = false;
+							SetToSelection();
 							break;
 						}
 					}
@@ -245,7 +245,7 @@ namespace Genesis.Forms
 
 		public void SetBinding(Genesis.SE5.GameData gameData, ImageList planetImages)
 		{
-			_admin = true;
+			_updating = true;
 			_gameData = gameData;
 			_listObjects.SetBinding(gameData, planetImages);
 			_listObjects.Filter = new Predicate<Genesis.SE5.Data.StellarObjectType>(FilterObject);
@@ -264,7 +264,7 @@ namespace Genesis.Forms
 			_listAge.Items.Clear();
 			{
 				// Items follow Enum.GetValues order and include Any. Each text must map back
-				// through Enums.AsStarAge in SetToSector.
+				// through Enums.AsStarAge in SetToSelection.
 				Genesis.SE5.StarAge[] ages = (Genesis.SE5.StarAge[])Enum.GetValues(typeof(Genesis.SE5.StarAge));
 				foreach (Genesis.SE5.StarAge age in ages)
 					_listAge.Items.Add(age.AsString());
@@ -310,8 +310,8 @@ namespace Genesis.Forms
 				_listLuminosity.SelectedIndex = 0;
 			if (DefaultSelection != null)
 				_listObjects.SelectedObjectName = DefaultSelection;
-			_admin = false;
-			SetToSector();
+			_updating = false;
+			SetToSelection();
 		}
 
 		/// <summary>
@@ -350,20 +350,20 @@ namespace Genesis.Forms
 
 		#region events
 		/// <summary>
-		/// Skipped while _admin is set, so a batch of code-driven index changes leads to a single
+		/// Skipped while _updating is set, so a batch of code-driven index changes leads to a single
 		/// repopulation.
 		/// </summary>
 		private void OnSelectedIndexChanged(object sender, EventArgs e)
 		{
-			if (!_admin)
-				SetToSector();
+			if (!_updating)
+				SetToSelection();
 		}
 
 		/// <summary>
 		/// Needs every combo to have a selected item, because a SelectedIndex of -1 makes Items[-1]
 		/// throw.
 		/// </summary>
-		private void SetToSector()
+		private void SetToSelection()
 		{
 			_selectedSize = (string)_listSize.Items[_listSize.SelectedIndex];
 			_selectedAge = Genesis.SE5.Enums.AsStarAge((string)_listAge.Items[_listAge.SelectedIndex]);

@@ -100,7 +100,7 @@ namespace Genesis.Forms
         private StellarObjectListView _listObjects;
 
         private String _selectedSize = "Any";
-        private Boolean _admin;
+        private Boolean _updating;
         private static int DefaultSizeIndex;
         private static String DefaultSelection;
 
@@ -132,9 +132,9 @@ namespace Genesis.Forms
                     {
                         if (objType.Name == value)
                         {
-                            _admin = true;
+                            _updating = true;
                             _listSize.SelectedIndex = Math.Max(0, _listSize.Items.IndexOf(objType.StellarSize ?? "Any"));
-                            _admin = false;
+                            _updating = false;
                             SetToSelection();
                             break;
                         }
@@ -153,7 +153,7 @@ namespace Genesis.Forms
 
         public void SetBinding(GameData gameData, System.Windows.Forms.ImageList planetImages)
         {
-            _admin = true;
+            _updating = true;
             _gameData = gameData;
             _listObjects.SetBinding(gameData, planetImages);
             _listObjects.Filter = new Predicate<StellarObjectType>(FilterObject);
@@ -174,7 +174,7 @@ namespace Genesis.Forms
             if (DefaultSelection != null)
                 _listObjects.SelectedObjectName = DefaultSelection;
 
-            _admin = false;
+            _updating = false;
 
             SetToSelection();
         }
@@ -202,7 +202,7 @@ namespace Genesis.Forms
 
         private void OnSelectedIndexChanged(object sender, EventArgs e)
         {
-            if (!_admin)
+            if (!_updating)
                 SetToSelection();
         }
 
