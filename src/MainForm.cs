@@ -166,8 +166,7 @@ namespace Genesis
 		{
 			if (_quadrantView.IsDirty || _systemView.IsDirty)
 			{
-				String message = String.Format(
-					"The current map has unsaved data.  Are you sure you want to create a new map?");
+				String message = "The current map has unsaved data.  Are you sure you want to create a new map?";
 				if (MessageBox.Show(message, "Create new", MessageBoxButtons.YesNo,
 					MessageBoxIcon.Question) == DialogResult.No)
 				{

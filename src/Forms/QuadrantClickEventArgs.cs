@@ -8,22 +8,22 @@ namespace Genesis.Forms
     /// </summary>
     internal class QuadrantClickEventArgs : EventArgs
     {
-        private Point _qp;
+        private Point _quadrantPoint;
 
         /// <summary>
         /// Creates a new instance with a quadrant point.
         /// </summary>
-        /// <param name="qp"></param>
-        public QuadrantClickEventArgs(Point qp)
+        /// <param name="quadrantPoint"></param>
+        public QuadrantClickEventArgs(Point quadrantPoint)
         {
             // The point is stored as given; Point is a value type, so later changes to the
             // caller's copy do not reach it.
-            _qp = qp;
+            _quadrantPoint = quadrantPoint;
         }
 
         /// <summary>
         /// Gets the quadrant point.
         /// </summary>
-        public Point QuadrantPoint { get { return _qp; } }
+        public Point QuadrantPoint { get { return _quadrantPoint; } }
     }
 }

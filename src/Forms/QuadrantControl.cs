@@ -80,11 +80,11 @@ namespace Genesis.Forms
         {
             base.OnPaint(e);
 
-            Brush yellowWhiteBrush = new SolidBrush(Color.Yellow);
+            Brush yellowBrush = new SolidBrush(Color.Yellow);
             Brush greenBrush = new SolidBrush(Color.Green);
             Brush purpleBrush = new SolidBrush(Color.FromArgb(128, 0, 255));
             Brush grayBrush = new SolidBrush(Color.LightGray);
-            Pen lightBluePen = new Pen(Color.White, 2);
+            Pen whitePen = new Pen(Color.White, 2);
             Pen grayPen = new Pen(Color.LightGray);
 
             e.Graphics.Clear(Color.Black);
@@ -95,9 +95,9 @@ namespace Genesis.Forms
                 foreach (SolarSystem system in _systems)
                 {
                     PointF pt1 = ToViewCoordinates(system);
-                    foreach (StellarObject obj2 in system.ObjectList)
+                    foreach (StellarObject obj in system.ObjectList)
                     {
-                        WarpPoint warp = obj2 as WarpPoint;
+                        WarpPoint warp = obj as WarpPoint;
                         if (warp != null)
                         {
                             SolarSystem other = warp.Warp.SolarSystemA;
@@ -116,7 +116,7 @@ namespace Genesis.Forms
                 {
                     PointF p1 = ToViewCoordinates(_selectedWarp.SolarSystemA);
                     PointF p2 = ToViewCoordinates(_selectedWarp.SolarSystemB);
-                    e.Graphics.DrawLine(lightBluePen, p1, p2);
+                    e.Graphics.DrawLine(whitePen, p1, p2);
                 }
 
                 foreach (SolarSystem system in _systems)
@@ -131,7 +131,7 @@ namespace Genesis.Forms
                     {
                         switch (system.SystemType.PhysicalType)
                         {
-                            case SystemPhysicalType.Normal: brush = yellowWhiteBrush; break;
+                            case SystemPhysicalType.Normal: brush = yellowBrush; break;
                             case SystemPhysicalType.Nebulae: brush = greenBrush; break;
                             case SystemPhysicalType.BlackHole: brush = purpleBrush; break;
                             default: brush = grayBrush; break;
@@ -151,12 +151,12 @@ namespace Genesis.Forms
                 e.Graphics.DrawRectangle(System.Drawing.SystemPens.HighlightText, (pt.X - 6), (pt.Y - 6), 12, 12);
             }
 
-            yellowWhiteBrush.Dispose();
+            yellowBrush.Dispose();
             greenBrush.Dispose();
             purpleBrush.Dispose();
             grayBrush.Dispose();
             grayPen.Dispose();
-            lightBluePen.Dispose();
+            whitePen.Dispose();
 
             // Draw selection rectangle
             if (_selecting)
@@ -470,9 +470,9 @@ namespace Genesis.Forms
         {
             int x = Math.Min(p1.X, p2.X);
             int y = Math.Min(p1.Y, p2.Y);
-            int xx = Math.Abs(p1.X - p2.X);
-            int yy = Math.Abs(p1.Y - p2.Y);
-            return new Rectangle(x, y, xx, yy);
+            int width = Math.Abs(p1.X - p2.X);
+            int height = Math.Abs(p1.Y - p2.Y);
+            return new Rectangle(x, y, width, height);
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -550,15 +550,15 @@ namespace Genesis.Forms
                         // the mouse position, so the leftover 4 pixels are dropped.
                         Point diff = new Point(mousePos.X - _moveOrigin.X, mousePos.Y - _moveOrigin.Y);
 
-                        int xx = (int)(diff.X / ViewScale);
-                        int yy = (int)(diff.Y / ViewScale);
+                        int dx = (int)(diff.X / ViewScale);
+                        int dy = (int)(diff.Y / ViewScale);
 
-                        if ((xx != 0) || (yy != 0))
+                        if ((dx != 0) || (dy != 0))
                         {
                             foreach (SolarSystem system in _selection)
                             {
-                                system.X += xx;
-                                system.Y += yy;
+                                system.X += dx;
+                                system.Y += dy;
                             }
                             Invalidate();
 
@@ -571,11 +571,11 @@ namespace Genesis.Forms
                         // Each axis resets its origin only once it has produced a whole unit. Slow
                         // drags of under ViewScale pixels per event therefore still add up until
                         // they cross a unit.
-                        if (xx != 0)
+                        if (dx != 0)
                         {
                             _moveOrigin.X = mousePos.X;
                         }
-                        if (yy != 0)
+                        if (dy != 0)
                         {
                             _moveOrigin.Y = mousePos.Y;
                         }
@@ -598,7 +598,7 @@ namespace Genesis.Forms
         {
             base.OnKeyDown(e);
 
-            if ((_selection.Count > 0) && (e.KeyValue == 46 /* Delete */))
+            if ((_selection.Count > 0) && (e.KeyValue == (int)Keys.Delete))
             {
                 // Systems leave _systems first, so the loop below visits only survivors. It strips
                 // warp points that still reference a deleted system. _selection must stay filled
@@ -647,7 +647,7 @@ namespace Genesis.Forms
 
                 OnSelectionChanged();
             }
-            else if ((_selectedWarp != null) && (e.KeyValue == 46 /* Delete */))
+            else if ((_selectedWarp != null) && (e.KeyValue == (int)Keys.Delete))
             {
                 // The break straight after Remove is required. Continuing to enumerate a list just
                 // changed would throw.

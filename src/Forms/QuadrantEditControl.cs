@@ -299,12 +299,12 @@ namespace Genesis.Forms
       // Used to pick a random system type when "Random" is selected as the system type
       var quadrantType = ((QuadrantItem)_listQuadrant.SelectedItem).QuadrantType;
 
-      var tempSystemType = ((SystemItem)_listSystemType.SelectedItem).SystemType;
+      var selectedSystemType = ((SystemItem)_listSystemType.SelectedItem).SystemType;
       foreach (var system in _quadrantControl.Selection)
       {
         // With "Random", every selected system draws its own type, so a multi-system selection can
         // end up with mixed types.
-        var systemType = tempSystemType;
+        var systemType = selectedSystemType;
         if (systemType == null)
         {
           systemType = Universe.GetRandomSystemType(_gameData, quadrantType);

@@ -134,7 +134,7 @@ namespace Genesis.Forms
 			{
 				// PictureIndex is 1-based in the game data; the image list is 0-based, so index 1
 				// maps to image 0.
-				_list.Items.Add(so.Name, (int)(so.PictureIndex - 1));
+				_list.Items.Add(so.Name, so.PictureIndex - 1);
 			}
 			_list.EndUpdate();
 

@@ -9,13 +9,13 @@ namespace Genesis.Forms
 	/// </summary>
 	internal class SystemClickEventArgs : EventArgs
 	{
-		private Point _hp;
-		public SystemClickEventArgs(Point hp)
-		{ _hp = hp; }
+		private Point _hexPoint;
+		public SystemClickEventArgs(Point hexPoint)
+		{ _hexPoint = hexPoint; }
 
 		public Point HexPoint
 		{
-			get { return _hp; }
+			get { return _hexPoint; }
 		}
 	}
 }

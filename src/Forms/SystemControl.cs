@@ -80,8 +80,8 @@ namespace Genesis.Forms
             // and 20 px above the bitmap center.
             clientCoords = new PointF((Single)x * ViewHexSize + _hexBackground.Width / 2, (Single)y * -ViewHexSize + _hexBackground.Height / 2);
             Point scrollPos = this.CustomScrollPosition;
-            clientCoords.X += (Single)scrollPos.X;
-            clientCoords.Y += (Single)scrollPos.Y;
+            clientCoords.X += scrollPos.X;
+            clientCoords.Y += scrollPos.Y;
 
             // When the scroll area is smaller than the view, the bitmap is drawn centered, so the
             // same centering offset must be added here or objects would be misaligned with the
@@ -143,9 +143,9 @@ namespace Genesis.Forms
             centerX *= _gameData.Settings.HexSize;
             centerY *= _gameData.Settings.HexSize;
 
-            Double dist1 = _gameData.Settings.SystemPointRadius;
+            Double radius = _gameData.Settings.SystemPointRadius;
 
-            return (centerX * centerX + centerY * centerY) <= (dist1 * dist1);
+            return (centerX * centerX + centerY * centerY) <= (radius * radius);
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace Genesis.Forms
             // image list is being built.
             lock (_gameData)
             {
-                _planetImages = new SE5ImageList(_gameData.Resources, _gameData.Resources.GetResourcePath(_gameData.ModFolder, @"Pictures\Planets\Planets.bmp"), 42, 30, Color.Black);
+                _planetImages = new SE5ImageList(_gameData.Resources, _gameData.Resources.GetResourcePath(_gameData.ModFolder, SE5PlanetImages.ResourceName), SE5PlanetImages.ImageSize, SE5PlanetImages.ImagesPerRow, Color.Black);
                 _planetImages.GetImageList();
                 // BeginInvoke sends the completion back to the UI thread, where _isLoading is
                 // cleared and a repaint is requested.
@@ -197,7 +197,7 @@ namespace Genesis.Forms
 
                     // Two extra hexes of margin. Columns advance 1.5 hex radii, hence * 3 / 2;
                     // rows are two radii tall, hence * 2.
-                    Int32 bitmapWidth = (Int32)((gameData.Settings.SystemHexWidth + 2) * ViewHexSize * (Single)3 / 2);
+                    Int32 bitmapWidth = (Int32)((gameData.Settings.SystemHexWidth + 2) * ViewHexSize * 3 / 2);
                     Int32 bitmapHeight = (Int32)((gameData.Settings.SystemHexHeight + 2) * ViewHexSize * 2);
                     if (_hexBackground != null)
                     {
