@@ -191,7 +191,7 @@ namespace Genesis.SE5
 							index -= chanceType.PlanetCompEntries[i].Chance;
 					}
 				}
-				// create a search proicate
+				// create a search predicate
 				predicate = new Predicate<Data.StellarObjectType>((type) =>
 				{
 					if (type.PhysicalType != StellarObjectPhysicalType.Planet)
