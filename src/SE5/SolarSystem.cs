@@ -247,8 +247,8 @@ namespace Genesis.SE5
                 if (objEntry.Position == PositionType.Circle)
                 {
                     double dir = (Universe.rand.NextDouble() * Math.PI * 2.0);
-                    double diff = (double)objEntry.PositionValue2 - (double)objEntry.PositionValue1;
-                    double dist = (Universe.rand.NextDouble() * diff) + (double)objEntry.PositionValue1;
+                    double diff = (double)objEntry.PositionValue2 - objEntry.PositionValue1;
+                    double dist = (Universe.rand.NextDouble() * diff) + objEntry.PositionValue1;
                     dist = dist / gameData.Settings.HexSize;
 
                     p = HexMath.GetHexCoordinates(Math.Cos(dir) * dist, Math.Sin(dir) * dist);

@@ -26,7 +26,7 @@ namespace Genesis.SE5
                 double hyp = _rand.NextDouble();
                 hyp = hyp * hyp;
                 // Picks one of four arms, each a quarter turn apart.
-                double rot = (double)(_rand.Next(4)) * Math.PI * 0.5;
+                double rot = _rand.Next(4) * Math.PI * 0.5;
                 // The twist grows with the radius, so each arm curls through at most two full
                 // turns by the rim.
                 rot = rot + ((hyp * 2.0) * Math.PI);

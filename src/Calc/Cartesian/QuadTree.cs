@@ -135,7 +135,7 @@ namespace Genesis.Calc.Cartesian
 			}
 
 			// note: staggering the search box will make approx 95% of the visited members distance sorted correctly
-			bool oddApproximation = false;
+			bool lastRingEmpty = false;
 			// Loops until every member in the tree has been visited or the delegate returns false;
 			// the box keeps growing even through empty regions.
 			while( count < _root._recursiveMemberCount )
@@ -143,7 +143,7 @@ namespace Genesis.Calc.Cartesian
 				// Alternates growth: 32 after a hit, but doubling the width after an empty ring,
 				// so sparse areas are crossed quickly.
 				int radiusIncrease = 32; // second search box diameter
-				if( oddApproximation )
+				if( lastRingEmpty )
 				{
 					radiusIncrease = bounds.Width;
 				}
@@ -162,7 +162,7 @@ namespace Genesis.Calc.Cartesian
 				// note: this check saves a lot of time since Find is so fast
 				if( members.Count > 0 )
 				{
-					oddApproximation = false;
+					lastRingEmpty = false;
 
 					memberDist = new int[members.Count];
 					for( int i = 0; i < members.Count; i++ )
@@ -195,7 +195,7 @@ namespace Genesis.Calc.Cartesian
 				}
 				else
 				{
-					oddApproximation = true;
+					lastRingEmpty = true;
 				}
 			}
 		}
