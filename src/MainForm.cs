@@ -225,16 +225,16 @@ namespace Genesis
 					// A map that can't be read leaves the current map and its edits as they were.
 					// A failure while binding the read map must not leave the views bound to it
 					// half way, so an empty map is bound instead.
-					if (systems == null)
+					if (systems != null)
 					{
-					}
-					else if (_gameData == null)
-					{
-						this.SetDocument(null, null);
-					}
-					else
-					{
-						this.SetDocument(null, new List<SolarSystem>());
+						if (_gameData == null)
+						{
+							this.SetDocument(null, null);
+						}
+						else
+						{
+							this.SetDocument(null, new List<SolarSystem>());
+						}
 					}
 					MessageBox.Show(
 						"Failed to load the specified file.  Please note that load errors might be caused by having an incompatible mod selected.\n\n" + ex.ToString(),
